@@ -1,0 +1,9 @@
+/// <summary>
+/// What a clerk holds.
+/// </summary>
+public enum CarryItem
+{
+    None,
+    Meal,
+    Order
+}
