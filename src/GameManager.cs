@@ -36,13 +36,13 @@ public class GameManager : MonoBehaviour
     public GameStateManager CurrentManager { get; private set; }
     
     #region Unity events
-    // Go into the intro state right away as the initial state, unless debugging it
+    // Go into the loading state right away as the initial state, unless debugging it
     void Awake ()
     {
         introAnimator.enabled = false; // Controlled explicitly
         // Skipping to gameplay requires a Gameplay manager component on this object, or the lookup
         // below throws.
-        State = skipToGameplay ? GameState.Gameplay : GameState.Intro;
+        State = skipToGameplay ? GameState.Gameplay : GameState.Loading;
         
         // Gather the state managers registered on the object, and index them by their state
         stateManagersArray = GetComponents<GameStateManager> ();
@@ -95,6 +95,7 @@ public class GameManager : MonoBehaviour
             nextManager.RealTimeElapsed = 0.0f;
             nextManager.StateStart ();
             CurrentManager = nextManager;
+            State = nextState;
         }
 
         if (Input.GetKeyDown (KeyCode.Escape))

@@ -1,16 +1,5 @@
 using UnityEngine;
 
-
-public enum GameState
-{
-    Intro,
-    Title,
-    Setup,
-    Gameplay,
-    Paused,
-    Over,
-};
-
 /// <summary>
 /// One component per GameState lives on the game manager's object; the game manager drives it
 /// through the callbacks below.

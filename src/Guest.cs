@@ -106,6 +106,7 @@ public class Guest : GameEntity
             if (leaveCountdown == 0)
             {
                 active = false;
+                emptyCountdown = emptyTicks;
                 GMgr.VLog (this, "Left the premises (" + orderedFood + ")");
             }
         }

@@ -25,7 +25,7 @@ public class HallClerk : ControlledEntity
 
     public override void HandleInput (GameplayStateManager.DPad direction)
     {
-        if (direction != GameplayStateManager.DPad.None)
+        if (direction != GameplayStateManager.DPad.Idle)
         {
             input = direction;
             hasNewInput = true;

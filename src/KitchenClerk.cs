@@ -25,7 +25,7 @@ public class KitchenClerk : ControlledEntity
     private FoodType carryFood;
 
     public override void HandleInput (GameplayStateManager.DPad direction) {
-        if (direction != GameplayStateManager.DPad.None)
+        if (direction != GameplayStateManager.DPad.Idle)
         {
             input = direction;
             hasNewInput = true;

@@ -36,5 +36,6 @@ public class ScoreView : EntityView
     protected override void SessionReset()
     {
         lastScore = 0;
+        scoreDisplay.text = lastScore.ToString();
     }
 }
