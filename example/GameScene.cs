@@ -32,6 +32,8 @@ public class GameScene
 
     private readonly List<GameObject> roots = new List<GameObject>();
     private readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+    private readonly Dictionary<string, List<KeyValuePair<MonoBehaviour, Action>>> messages =
+        new Dictionary<string, List<KeyValuePair<MonoBehaviour, Action>>>();
     private float fixedTime;
 
     public GameScene()
@@ -203,20 +205,31 @@ public class GameScene
 
     private void Send(string message, bool disabledToo)
     {
+        List<KeyValuePair<MonoBehaviour, Action>> calls;
+        if (!messages.TryGetValue(message, out calls))
+            messages[message] = calls = Find(message);
+        foreach (KeyValuePair<MonoBehaviour, Action> call in calls)
+            if (disabledToo || call.Key.enabled)
+                call.Value();
+    }
+
+    /// <summary>Each behaviour's method of that name, as the engine finds it, private ones too.</summary>
+    private List<KeyValuePair<MonoBehaviour, Action>> Find(string message)
+    {
+        List<KeyValuePair<MonoBehaviour, Action>> calls = new List<KeyValuePair<MonoBehaviour, Action>>();
         foreach (MonoBehaviour behaviour in behaviours)
         {
-            if (!behaviour.enabled && !disabledToo)
-                continue;
             for (Type type = behaviour.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
             {
                 MethodInfo method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
                 if (method != null)
                 {
-                    ((Action)method.CreateDelegate(typeof(Action), behaviour))();
+                    calls.Add(new KeyValuePair<MonoBehaviour, Action>(behaviour, (Action)method.CreateDelegate(typeof(Action), behaviour)));
                     break;
                 }
             }
         }
+        return calls;
     }
 
     private GameObject Root(string name)

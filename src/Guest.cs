@@ -43,9 +43,7 @@ public class Guest : GameEntity
 
     public override void Tick (int tickID)
     {
-        if (!active)
-            return;
-                
+        // An inactive guest has every phase counter at 0, so only the display timers below run.
         // The branches are exclusive and ordered, so only one phase counter runs per tick.
         if (comeInCountdown > 0)
         {
