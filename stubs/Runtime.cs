@@ -83,6 +83,7 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
+        // A built game starts at the highest of its six levels unless the player picks another.
         private static int level = 5;
 
         public static int GetQualityLevel() { return level; }
