@@ -171,16 +171,17 @@ public class GameScene
         Frame();
     }
 
-    /// <summary>Player 0's (left) or 1's (right) d-pad held for one frame, then released for one.</summary>
+    /// <summary>Player 0's (left) or 1's (right) d-pad held for two frames, then released for two, so
+    /// that each push spans a game tick.</summary>
     public void Push(int player, GameplayStateManager.DPad direction)
     {
         string side = player == 0 ? "Left" : "Right";
         Input.SetAxis("Horizontal" + side, direction == GameplayStateManager.DPad.Left ? -1 : direction == GameplayStateManager.DPad.Right ? 1 : 0);
         Input.SetAxis("Vertical" + side, direction == GameplayStateManager.DPad.Down ? -1 : direction == GameplayStateManager.DPad.Up ? 1 : 0);
-        Frame();
+        Wait(2);
         Input.SetAxis("Horizontal" + side, 0);
         Input.SetAxis("Vertical" + side, 0);
-        Frame();
+        Wait(2);
     }
 
     /// <summary>Names of the LCD segments whose colour is now nearer onColor than offColor.</summary>

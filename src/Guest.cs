@@ -185,7 +185,6 @@ public class Guest : GameEntity
 			{
 				angerCountdown = angerTicks;
 				GMgr.VLog (this, "Got the wrong meal, getting angry! (" + orderedFood + ", but got " + meal + ")");
-				scoreMonitor.ReportFail ();
 			}
 
 			mealWaitCountdown = 0;

@@ -36,6 +36,14 @@ public class ClerkTests
     }
 
     [Fact]
+    public void PushesInARowActOnceEach()
+    {
+        GameScene scene = Play.Gameplay();
+        scene.Move(1, Right, Right, Down, Down);
+        Assert.Equal((2, 2), (scene.Hall.PosX, scene.Hall.PosY));
+    }
+
+    [Fact]
     public void AFullServiceScoresTheRemainingWaitInTens()
     {
         GameScene scene = Play.Gameplay(600);
@@ -134,6 +142,8 @@ public class ClerkTests
         scene.Move(1, Left, Left, Left, Right, Right, Up, Right);
         Assert.Equal(CarryItem.None, scene.Hall.CarryItemType);
         Assert.True(guest.IsAngry);
+        Assert.Equal(3, scene.Score.Lives);
+        scene.Until(() => !guest.IsAngry);
         Assert.Equal(2, scene.Score.Lives);
         Assert.Equal(0, scene.Score.Score);
     }
