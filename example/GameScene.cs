@@ -12,7 +12,6 @@ using UnityEngine.UI;
 public class GameScene
 {
     public const float FrameTime = 1.0f / 60.0f;
-    public const float FixedStep = 0.02f;
 
     public readonly GameManager Manager;
     public readonly GameplayStateManager Gameplay;
@@ -148,10 +147,10 @@ public class GameScene
     }
 
     /// <summary>One frame: FixedUpdate at its step, then Update and LateUpdate; keys go up after it.</summary>
-    public void Frame()
+    public void Frame(float seconds = FrameTime)
     {
-        Time.Advance(FrameTime);
-        for (fixedTime += FrameTime; fixedTime >= FixedStep; fixedTime -= FixedStep)
+        Time.Advance(seconds);
+        for (fixedTime += seconds; fixedTime >= Time.fixedDeltaTime; fixedTime -= Time.fixedDeltaTime)
             Send("FixedUpdate", false);
         Send("Update", false);
         Send("LateUpdate", false);

@@ -45,6 +45,7 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
         public static float timeSinceLevelLoad { get; private set; }
+        public static float fixedDeltaTime { get; set; } = 0.02f;
 
         /// <summary>Host: starts a frame that lasts the given seconds.</summary>
         public static void Advance(float seconds)

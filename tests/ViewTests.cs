@@ -159,6 +159,23 @@ public class ViewTests
         Assert.Equal(scene.Gameplay.shakeMax, scene.ConsoleShaker.shakeStrength);
     }
 
+    [Fact]
+    public void ATiltMovesTheConsoleAsFarAtAFrameRateAboveThePhysicsRate()
+    {
+        float[] frameTimes = { GameScene.FrameTime, GameScene.FrameTime / 4 }, peaks = new float[2];
+        for (int n = 0; n < 2; ++n)
+        {
+            GameScene scene = Play.Gameplay();
+            scene.Gameplay.consoleTilter.Tilt(new UnityEngine.Vector3(0.1f, 0, 0), UnityEngine.Vector3.zero);
+            for (float time = 0; time < 1; time += frameTimes[n])
+            {
+                scene.Frame(frameTimes[n]);
+                peaks[n] = System.Math.Max(peaks[n], scene.Gameplay.consoleTilter.transform.localPosition.x);
+            }
+        }
+        Assert.InRange(peaks[1], peaks[0] * 0.9f, peaks[0] * 1.1f);
+    }
+
     /// <summary>The distinct states the view set for a segment, frame by frame.</summary>
     private static bool[] Seen(GameScene scene, string segment, int ticks)
     {
