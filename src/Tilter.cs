@@ -16,8 +16,9 @@ public class Tilter : MonoBehaviour
     private void Update()
     {
         // Adds the frame's share of a physics step, so the impulse moves as far at any frame rate.
-        position += posImpulse * (Time.deltaTime / Time.fixedDeltaTime);
-        rotation += rotImpulse * (Time.deltaTime / Time.fixedDeltaTime);
+        float stepShare = Time.deltaTime / Time.fixedDeltaTime;
+        position += posImpulse * stepShare;
+        rotation += rotImpulse * stepShare;
         position = Vector3.SmoothDamp(position, Vector3.zero, ref posInertia, 0.3f);
         rotation = Vector3.SmoothDamp(rotation, Vector3.zero, ref rotInertia, 0.5f);
         transform.localPosition = position;
