@@ -72,13 +72,13 @@ public class GameScene
         GameObject logic = Gameplay.logicSceneRoot = Root("Logic");
         Score = Child(logic, "ScoreMonitor").AddComponent<ScoreMonitor>();
         Scheduler = Child(logic, "GuestScheduler").AddComponent<GuestScheduler>();
-        for (int n = 0; n < 3; ++n)
+        for (int n = 0; n < Guests.Length; ++n)
         {
             Guests[n] = Child(logic, "Guest" + (n + 1)).AddComponent<Guest>();
             Guests[n].scoreMonitor = Score;
         }
         FoodType[] specialties = { FoodType.Meat, FoodType.Fish, FoodType.Cake };
-        for (int n = 0; n < 3; ++n)
+        for (int n = 0; n < Cooks.Length; ++n)
         {
             Cooks[n] = Child(logic, "Cook" + (n + 1)).AddComponent<Cook>();
             Cooks[n].specialty = specialties[n];
@@ -106,12 +106,12 @@ public class GameScene
         GameObject view = Gameplay.viewRoot = Root("View");
         Lcd = view.AddComponent<LCDController>();
         over.lcds = new LCDController[] { Lcd };
-        for (int n = 0; n < 3; ++n)
+        for (int n = 0; n < Cooks.Length; ++n)
             View<CookView>(view, "Cook" + (n + 1), 0).cook = Cooks[n];
-        for (int n = 0; n < 3; ++n)
+        for (int n = 0; n < Guests.Length; ++n)
             View<GuestView>(view, "Guest" + (n + 1), 0).guest = Guests[n];
         int[] kitchenColumns = { 3, 3, 2 }, hallColumns = { 2, 3, 3 };
-        for (int x = 0; x < 3; ++x)
+        for (int x = 0; x < kitchenColumns.Length; ++x)
         {
             for (int y = 0; y < kitchenColumns[x]; ++y)
             {
